@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class LogoImage : MonoBehaviour 
+{
+	private RectTransform rTransform;
+
+	private float scaleWide = 1.1f;
+	private float scaleNarrow = 1.25f;
+
+	// Use this for initialization
+	void Start () 
+	{
+		rTransform = GetComponent <RectTransform>();
+		
+		// Height divided by width; about 0.5625 (16:9) or 0.625 (16:10) gives the larger scale,
+		// with a tolerance of 0.01.
+		float x = (float)Screen.height/(float)Screen.width;
+		
+		if (Mathf.Abs(x-0.5625f) <= 0.01f || Mathf.Abs(x-0.625f) <= 0.01f)
+		{
+			rTransform.localScale = new Vector3 (scaleNarrow, scaleNarrow, scaleNarrow);
+		}
+		else
+		{
+			rTransform.localScale = new Vector3 (scaleWide, scaleWide, scaleWide);
+		}
+	}
+	
+	void Update ()
+	{
+	}
+}
