@@ -364,7 +364,7 @@ public class CharacterManager : MonoBehaviour
         if (controller.left.unlocked == false)
         {
             // Lock visuals change only in the main menu; in other states the call does nothing.
-            if (controller.state == GAME_STATE.mainMenu)
+            if (controller.state == STATE.mainMenu)
             {
                 controller.leftSelectButton.gameObject.SetActive(false);
                 controller.charSelectionController.leftAdUnlock.SetActive(true);
@@ -372,7 +372,7 @@ public class CharacterManager : MonoBehaviour
         }
         else
         {
-            if (controller.state == GAME_STATE.mainMenu)
+            if (controller.state == STATE.mainMenu)
             {
                 controller.leftSelectButton.gameObject.SetActive(true);
                 controller.charSelectionController.leftAdUnlock.SetActive(false);
@@ -382,7 +382,7 @@ public class CharacterManager : MonoBehaviour
         //right
         if (controller.right.unlocked == false)
         {
-            if (controller.state == GAME_STATE.mainMenu)
+            if (controller.state == STATE.mainMenu)
             {
                 controller.rightSelectButton.gameObject.SetActive(false);
                 controller.charSelectionController.rightAdUnlock.SetActive(true);
@@ -390,7 +390,7 @@ public class CharacterManager : MonoBehaviour
         }
         else
         {
-            if (controller.state == GAME_STATE.mainMenu)
+            if (controller.state == STATE.mainMenu)
             {
                 controller.rightSelectButton.gameObject.SetActive(true);
                 controller.charSelectionController.rightAdUnlock.SetActive(false);
