@@ -108,8 +108,8 @@ public static class Host
     public static List<string> ScreenLines()
     {
         List<string> lines = new List<string>();
-        Describe(GameObject.Find("/Canvas").transform, "Canvas", lines, null);
-        Describe(GameObject.Find("/Game/MainMenu").transform, "Game/MainMenu", lines, typeof(Character));
+        Describe(GameObject.Find("/Canvas").transform, "Canvas", lines, false);
+        Describe(GameObject.Find("/Game/MainMenu").transform, "Game/MainMenu", lines, true);
         Transform background = GameObject.Find("/Background").transform;
         for (int i = 0; i < background.childCount; i++)
             if (background.GetChild(i).gameObject.activeSelf)
@@ -124,7 +124,10 @@ public static class Host
         return lines;
     }
 
-    static void Describe(Transform parent, string path, List<string> lines, Type only)
+    /// <summary>
+    /// With onlyFighters, the fighters and the sprite buttons alone.
+    /// </summary>
+    static void Describe(Transform parent, string path, List<string> lines, bool onlyFighters)
     {
         for (int i = 0; i < parent.childCount; i++)
         {
@@ -132,18 +135,18 @@ public static class Host
             if (!child.gameObject.activeSelf)
                 continue;
             string childPath = path + "/" + child.name;
-            if (only == null || child.GetComponent<Character>() != null)
+            if (!onlyFighters || child.GetComponent<Character>() != null || child.GetComponent<AdUnlockButton>() != null || child.GetComponent<ArrowButton>() != null)
             {
                 string line = childPath;
                 string text = child.GetComponent<Text>() != null ? child.GetComponent<Text>().text : child.GetComponent<TextMeshProUGUI>() != null ? child.GetComponent<TextMeshProUGUI>().text : "";
                 if (text != "")
                     line += " \"" + text.Replace("\n", " ") + "\"";
-                Animator animator = only == null ? child.GetComponent<Animator>() : child.FindChild("Spine Animation").GetComponent<Animator>();
+                Animator animator = child.GetComponent<Character>() != null ? child.FindChild("Spine Animation").GetComponent<Animator>() : child.GetComponent<Animator>();
                 if (animator != null && animator.lastTrigger != null)
                     line += " [" + animator.lastTrigger + "]";
                 lines.Add(line);
             }
-            Describe(child, childPath, lines, only);
+            Describe(child, childPath, lines, onlyFighters);
         }
     }
 }

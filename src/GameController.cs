@@ -219,7 +219,7 @@ public class GameController : MonoBehaviour
     /// The current state of the game.
     /// </summary>
     [SerializeField]
-    STATE _state = STATE.idle;
+    STATE _state = STATE.mainMenu;
 
     CharacterManager _charManager;
     CharSelectionController _charSelectionController;
@@ -717,7 +717,7 @@ public class GameController : MonoBehaviour
     /// </summary>
     public void StartMainMenuPhase()
     {
-        state = STATE.idle;
+        state = STATE.mainMenu;
 
         mainGame.localPosition = mainGameLocalPosition;
         mainGame.localScale = mainGameLocalScale;
@@ -1688,10 +1688,6 @@ public class GameController : MonoBehaviour
             {
                 rightPlayerText = "TOO LATE!" + '\n' + right.time.ToString("0.000");
                 rightPlayerLargeText = "<size=36>TOO LATE!</size>" + '\n' + right.time.ToString("0.000");
-                // These later assignments replace the TOO LATE text just above, so the slower
-                // player is shown a grade instead.
-                rightPlayerText = AddTextToTime(right.time, false);
-                rightPlayerLargeText = AddTextToTime(right.time, true);
             }
             else
             {
@@ -1715,8 +1711,6 @@ public class GameController : MonoBehaviour
             {
                 leftPlayerText = "TOO LATE!" + '\n' + left.time.ToString("0.000");
                 leftPlayerLargeText = "<size=36>TOO LATE!</size>" + '\n' + left.time.ToString("0.000");
-                leftPlayerText = AddTextToTime(left.time, false);
-                leftPlayerLargeText = AddTextToTime(left.time, true);
             }
             else
             {

@@ -12,9 +12,9 @@ public class LogoImage : MonoBehaviour
 	{
 		rTransform = GetComponent <RectTransform>();
 		
-		// Height divided by width; about 0.5625 (16:9) or 0.625 (16:10) gives the larger scale,
+		// Width divided by height; about 0.5625 (9:16) or 0.625 (10:16) gives the larger scale,
 		// with a tolerance of 0.01.
-		float x = (float)Screen.height/(float)Screen.width;
+		float x = (float)Screen.width/(float)Screen.height;
 		
 		if (Mathf.Abs(x-0.5625f) <= 0.01f || Mathf.Abs(x-0.625f) <= 0.01f)
 		{

@@ -70,17 +70,9 @@ public class RoundCounterPVPUI : MonoBehaviour
 	{
 		if (show)
 		{
-			// The winner text only appears in PVE; fireworks follow the flag in both modes.
-			if (controller.gameMode == GAME_MODE.PVE)
-			{
-				SetTextByGameMode ();
-				winnerTextObject.SetActive (show);
-			}
+			SetTextByGameMode ();
 		}
-		else
-		{
-			winnerTextObject.SetActive (show);
-		}
+		winnerTextObject.SetActive (show);
 		
 		fireworkGameObject.SetActive (show);
 	}

@@ -113,7 +113,7 @@ public class RoundCounterUI : MonoBehaviour
                 rectTransform.sizeDelta = new Vector2 (width_5x4, 0f);
 				rectTransform.localPosition = new Vector3 (posX_5x4, rectTransform.localPosition.y, rectTransform.localPosition.z);
 			} else if (Mathf.Abs (ratio - 3f / 2f) <= 0.01f) {
-                rectTransform.sizeDelta = new Vector2 (width_4x3, 0f);
+                rectTransform.sizeDelta = new Vector2 (width_3x2, 0f);
 				rectTransform.localPosition = new Vector3 (posX_4x3, rectTransform.localPosition.y, rectTransform.localPosition.z);
 			}
 		}
