@@ -14,9 +14,14 @@ public static class Play
 
     public static GameController Game { get { return GameObject.Find("/Game").GetComponent<GameController>(); } }
 
-    public static void Start()
+    /// <summary>
+    /// A fresh world; setup runs before the scene loads (prefs, the ad test switch).
+    /// </summary>
+    public static void Start(Action setup = null)
     {
         Engine.Reset();
+        if (setup != null)
+            setup();
         Scene.Load();
         Engine.Step(Frame);
     }
@@ -47,6 +52,38 @@ public static class Play
     public static bool Shown(string path)
     {
         return GameObject.Find("/" + path) != null;
+    }
+
+    public static string Text(string path)
+    {
+        return GameObject.Find("/Canvas").transform.FindChild(path).GetComponent<TMPro.TextMeshProUGUI>().text;
+    }
+
+    public static string Trigger(Character fighter)
+    {
+        return fighter.animTriggerContoller.animator.lastTrigger;
+    }
+
+    /// <summary>
+    /// Wins the single-player round: a tap as soon as the fight begins, or ten in a rapid-tap
+    /// round; returns when the next round begins.
+    /// </summary>
+    public static void WinRound()
+    {
+        int round = Game.roundCount;
+        Until(() => Game.state == STATE.fight && Shown("Canvas/SingleTap"));
+        for (int taps = 0; taps < (Game.ai.state == AI.STATE.tapping ? Game.tapLimit : 1); taps++)
+            Click("SingleTap");
+        Until(() => Game.roundCount == round + 1 && Game.state == STATE.countingDown, 20f);
+    }
+
+    /// <summary>
+    /// Lets the computer win the single-player round; returns when the game is over.
+    /// </summary>
+    public static void LoseRound()
+    {
+        Until(() => Game.state == STATE.fight);
+        Until(() => Shown("Canvas/GameOverUI_PVE/Background") || Shown("Canvas/GameOverUI_PVE/ExtraLifeButton"));
     }
 
     /// <summary>

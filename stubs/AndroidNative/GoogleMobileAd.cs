@@ -59,14 +59,17 @@ public static class GoogleMobileAd
     }
 
     /// <summary>
-    /// The banner's load completes on the next frame, after the caller has subscribed.
+    /// The banner's load completes on a later frame, after the caller has subscribed.
     /// </summary>
     public static GoogleMobileAdBanner CreateAdBanner(TextAnchor anchor, GADBannerSize size)
     {
         GoogleMobileAdBanner banner = new GoogleMobileAdBanner();
+        int frame = Time.frameCount;
         Action loaded = null;
         loaded = () =>
         {
+            if (Time.frameCount == frame)
+                return;
             Engine.FrameEnded -= loaded;
             banner.OnLoadedAction(banner);
         };

@@ -74,7 +74,9 @@ namespace DG.Tweening
         public static Tweener DOPath(this Transform target, Vector3[] path, float duration, PathType pathType, PathMode pathMode, int resolution)
         {
             List<Vector3> way = new List<Vector3> { target.position };
-            way.AddRange(path);
+            foreach (Vector3 point in path)
+                if (Vector3.Distance(point, way[way.Count - 1]) > 0f)
+                    way.Add(point);
             Tweener tween = new Tweener { target = target, transform = target, duration = duration };
             tween.points.Add(way[0]);
             tween.distances.Add(0f);

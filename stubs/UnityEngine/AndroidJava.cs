@@ -8,7 +8,7 @@ namespace UnityEngine
     public class AndroidJavaObject
     {
         protected readonly string className;
-        readonly List<object[]> calls = new List<object[]>();
+        readonly List<string> calls = new List<string>();
 
         public AndroidJavaObject(string className)
         {
@@ -23,9 +23,7 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args)
         {
-            List<object> call = new List<object> { methodName };
-            call.AddRange(args);
-            calls.Add(call.ToArray());
+            calls.Add(methodName + ": " + string.Join(" = ", args));
             if (methodName == "startActivity")
                 Debug.Log("startActivity: " + ((AndroidJavaObject)args[0]).Describe());
         }
@@ -33,8 +31,8 @@ namespace UnityEngine
         string Describe()
         {
             string text = className;
-            foreach (object[] call in calls)
-                text += "\n  " + call[0] + ": " + string.Join(" = ", call, 1, call.Length - 1);
+            foreach (string call in calls)
+                text += "\n  " + call;
             return text;
         }
     }
