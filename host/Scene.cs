@@ -17,8 +17,8 @@ public static class Scene
 
     public static void Load()
     {
-        Screen.SetResolution(1080, 1920, true);
         Screen.orientation = ScreenOrientation.Portrait;
+        Screen.SetResolution(1080, 1920, true);
         GameObject[] roots = new GameObject[Roots.Length];
         for (int i = 0; i < roots.Length; i++)
         {

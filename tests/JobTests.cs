@@ -20,28 +20,21 @@ public class JobTests
     public void ArrowsBrowseFightersAndShowUnlockButtons()
     {
         Play.Start();
-        Play.Click("LeftBotButton");
-        Play.Wait(0.6f);
+        Play.Browse("LeftBotButton");
         Assert.Equal("Cannon", Play.Game.left.name);
-        Play.Click("LeftTopButton");
-        Play.Wait(0.6f);
+        Play.Browse("LeftTopButton");
         Assert.Equal("Briggs", Play.Game.left.name);
-        Play.Click("LeftTopButton");
-        Play.Wait(0.6f);
+        Play.Browse("LeftTopButton");
         Assert.Equal("01", Play.Game.left.name);
         Assert.False(Play.Shown("Canvas/MainMenuUI/SelectLeftButton"));
         Assert.True(Play.Shown("Game/MainMenu/CharSelectButtons/AdUnlockLeft"));
-        Play.Click("RightTopButton");
-        Play.Wait(0.6f);
-        Play.Click("RightBotButton");
-        Play.Wait(0.6f);
-        Play.Click("RightBotButton");
-        Play.Wait(0.6f);
+        Play.Browse("RightTopButton");
+        Play.Browse("RightBotButton");
+        Play.Browse("RightBotButton");
         Assert.Equal("02", Play.Game.right.name);
         Assert.False(Play.Shown("Game/MainMenu/RightPlatform/RightShadow/04"));
         Assert.True(Play.Shown("Game/MainMenu/CharSelectButtons/AdUnlockRight"));
-        Play.Click("RightTopButton");
-        Play.Wait(0.6f);
+        Play.Browse("RightTopButton");
         Assert.True(Play.Shown("Canvas/MainMenuUI/SelectRightButton"));
         Assert.False(Play.Shown("Game/MainMenu/CharSelectButtons/AdUnlockRight"));
     }
@@ -50,16 +43,14 @@ public class JobTests
     public void RewardedVideoUnlocksAFighter()
     {
         Play.Start(() => AdColony.Ads.FillRequestsForTests = true);
-        Play.Click("LeftTopButton");
-        Play.Wait(0.6f);
+        Play.Browse("LeftTopButton");
         Play.Click("AdUnlockLeft");
         Assert.Equal("Briggs|Cannon|Browne|Bron|01|", PlayerPrefs.GetString("PURCHASED", ""));
         Assert.True(Play.Shown("Canvas/MainMenuUI/SelectLeftButton"));
         Assert.False(Play.Shown("Game/MainMenu/CharSelectButtons/AdUnlockLeft"));
 
         Play.Start();
-        Play.Click("LeftTopButton");
-        Play.Wait(0.6f);
+        Play.Browse("LeftTopButton");
         Assert.Equal(Color.grey, GameObject.Find("/Game/MainMenu/CharSelectButtons/AdUnlockLeft").GetComponent<SpriteRenderer>().color);
         Play.Click("AdUnlockLeft");
         Assert.Equal("Briggs|Cannon|Browne|Bron|", PlayerPrefs.GetString("PURCHASED", ""));
@@ -114,10 +105,8 @@ public class JobTests
         Assert.Contains("Ad banner hidden", printed);
         Assert.Equal(STATE.mainMenu, Play.Game.state);
         Assert.True(Play.Shown("Canvas/MainMenuUI/SelectLeftButton"));
-        Play.Click("LeftBotButton");
-        Play.Wait(0.6f);
-        Play.Click("LeftBotButton");
-        Play.Wait(0.6f);
+        Play.Browse("LeftBotButton");
+        Play.Browse("LeftBotButton");
         Assert.Equal("Browne", Play.Game.left.name);
         Assert.Equal(STATE.mainMenu, Play.Game.state);
     }

@@ -49,6 +49,15 @@ public static class Play
         Engine.Step(Frame, () => Host.Click(name));
     }
 
+    /// <summary>
+    /// Clicks a menu arrow and waits for the fighter to come down.
+    /// </summary>
+    public static void Browse(string arrow)
+    {
+        Click(arrow);
+        Wait(0.6f);
+    }
+
     public static bool Shown(string path)
     {
         return GameObject.Find("/" + path) != null;
