@@ -93,9 +93,10 @@ public static class Scene
         Add(canvas, "PVP_UI", true, typeof(RoundCounterPVPUI));
         foreach (string side in new[] { "Left_UI", "Right_UI" })
         {
+            Add(canvas, "PVP_UI/" + side + "/StarsUI", false);
             for (int star = 1; star <= 3; star++)
                 Add(canvas, "PVP_UI/" + side + "/StarsUI/Star" + star, false);
-            Add(canvas, "PVP_UI/" + side + "/NameUI", true, typeof(TextMeshProUGUI));
+            Add(canvas, "PVP_UI/" + side + "/NameUI", false, typeof(TextMeshProUGUI));
         }
         Add(canvas, "PVP_UI/WinnerText", false, typeof(TextMeshProUGUI));
         Add(canvas, "PVP_UI/WinnerText/Winner_Text_Left", true, typeof(TextMeshProUGUI));
