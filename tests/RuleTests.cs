@@ -44,12 +44,7 @@ public class RuleTests
             Assert.Equal(change, Play.Game.CheckDecorations());
         }
 
-        Play.Start(() =>
-        {
-            PlayerPrefs.SetString("LAST_DECORATION", "NIGHT");
-            PlayerPrefs.SetInt("DECORATIONS_SHOWN", 5);
-        });
-        Play.Click("PlayVsButton");
+        StartTwoPlayerAfter("NIGHT", 5);
         Assert.Equal("COLLISEUM", PlayerPrefs.GetString("LAST_DECORATION", ""));
         Assert.Equal(1, PlayerPrefs.GetInt("DECORATIONS_SHOWN", 0));
         Assert.True(Play.Shown("Background/Colliseum"));
@@ -66,15 +61,20 @@ public class RuleTests
             Assert.NotEqual(last, PlayerPrefs.GetString("LAST_DECORATION", ""));
         }
 
-        Play.Start(() =>
-        {
-            PlayerPrefs.SetString("LAST_DECORATION", "NIGHT");
-            PlayerPrefs.SetInt("DECORATIONS_SHOWN", 2);
-        });
-        Play.Click("PlayVsButton");
+        StartTwoPlayerAfter("NIGHT", 2);
         Assert.Equal("NIGHT", PlayerPrefs.GetString("LAST_DECORATION", ""));
         Assert.Equal(3, PlayerPrefs.GetInt("DECORATIONS_SHOWN", 0));
         Assert.Equal(-3.35f, GameObject.Find("/Background/Night/Water").transform.localPosition.y);
+    }
+
+    static void StartTwoPlayerAfter(string lastDecoration, int decorationsShown)
+    {
+        Play.Start(() =>
+        {
+            PlayerPrefs.SetString("LAST_DECORATION", lastDecoration);
+            PlayerPrefs.SetInt("DECORATIONS_SHOWN", decorationsShown);
+        });
+        Play.Click("PlayVsButton");
     }
 
     [Fact]
