@@ -209,7 +209,12 @@ public class CharacterManager : MonoBehaviour
 
         if (next_char != null)
         {
-            // Unlike the Next versions, this neither idles nor moves the AI slot.
+            // Unlike the Next versions, this does not idle; the AI slot follows the selection.
+            if (controller.right == controller.aiPlayer)
+            {
+                controller.aiPlayer = next_char;
+            }
+
             controller.right.gameObject.SetActive(false);
             next_char.gameObject.SetActive(true);
             controller.right = next_char;
@@ -287,6 +292,11 @@ public class CharacterManager : MonoBehaviour
 
         if (next_char != null)
         {
+            if (controller.left == controller.aiPlayer)
+            {
+                controller.aiPlayer = next_char;
+            }
+
             controller.left.gameObject.SetActive(false);
             next_char.gameObject.SetActive(true);
             controller.left = next_char;

@@ -87,6 +87,7 @@ public class Curtain : MonoBehaviour
 
         botCurtain.offsetMax = new Vector2(0, -529f);
         botCurtain.offsetMin = new Vector2(0, -529f);
+        isComplete = false;
     }
 
     void CloseTick()

@@ -779,12 +779,14 @@ public class GameController : MonoBehaviour
         ShowGameOverPVE(false);
 
         charSelected = null;
-        // If winner is null, GetOpponent also returns null, so the calls below need a winner from
-        // the last round.
+        // If winner is null, GetOpponent also returns null and there is no opponent to reset.
         Character o = GetOpponent(winner);
-        o.ResetVariablesToDefault();
-        o.ResetAllTriggers();
-        o.ResetPosition();
+        if (o != null)
+        {
+            o.ResetVariablesToDefault();
+            o.ResetAllTriggers();
+            o.ResetPosition();
+        }
         if (winner != null)
         {
             cameraMove.SetPVEMode();

@@ -60,8 +60,8 @@ public class PlatformManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Starts movement only for PVE or PVP; any other mode leaves move idle. isComplete is never
-    /// reset here, so once it is true it stays true through later lifts.
+    /// Starts movement only for PVE or PVP; any other mode leaves move idle. isComplete is reset
+    /// by RestoreDefault, not here.
     /// </summary>
     public void StartLifting()
     {
@@ -122,12 +122,13 @@ public class PlatformManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Resets only the y position; it does not touch move or isComplete.
+    /// Resets the y position and isComplete; it does not touch move.
     /// </summary>
     public void RestoreDefault()
     {
         platformLeft.localPosition = new Vector3(platformLeft.localPosition.x, yInitial, platformLeft.localPosition.z);
         platformRight.localPosition = new Vector3(platformRight.localPosition.x, yInitial, platformRight.localPosition.z);
+        isComplete = false;
     }
 
     enum MOVE

@@ -14,6 +14,9 @@ public class JobTests
         Assert.Equal("Briggs|Cannon|Browne|Bron|", PlayerPrefs.GetString("PURCHASED", ""));
         Assert.Equal(0, PlayerPrefs.GetInt("GAMES_PLAYED", -1));
         Assert.Equal(1.25f, GameObject.Find("/Game/MainMenu/Logo").transform.localScale.x);
+
+        Play.Game.StartMainMenuPhase();
+        Assert.Equal(STATE.mainMenu, Play.Game.state);
     }
 
     [Fact]
@@ -37,6 +40,13 @@ public class JobTests
         Play.Browse("RightTopButton");
         Assert.True(Play.Shown("Canvas/MainMenuUI/SelectRightButton"));
         Assert.False(Play.Shown("Game/MainMenu/CharSelectButtons/AdUnlockRight"));
+
+        Play.Game.aiPlayer = Play.Game.right;
+        Play.Browse("RightTopButton");
+        Assert.Same(Play.Game.right, Play.Game.aiPlayer);
+        Play.Game.aiPlayer = Play.Game.left;
+        Play.Browse("LeftTopButton");
+        Assert.Same(Play.Game.left, Play.Game.aiPlayer);
     }
 
     [Fact]
@@ -109,6 +119,10 @@ public class JobTests
         Play.Browse("LeftBotButton");
         Assert.Equal("Browne", Play.Game.left.name);
         Assert.Equal(STATE.mainMenu, Play.Game.state);
+
+        Play.Click("SelectLeftButton");
+        Play.Until(() => Play.Game.state == STATE.countingDown);
+        Assert.Equal(0f, GameObject.Find("/Canvas/Curtain/Top").GetComponent<RectTransform>().offsetMin.y);
     }
 
     [Fact]
