@@ -144,7 +144,7 @@ public class AI : MonoBehaviour {
 			// dc runs from 1 at the band's first round to 0 at its last, so seed slides linearly
 			// from delayMinLimit to delayMaxLimit; e.g. round 3: dc = 1 - 2/4 = 0.5, d = 0.2, seed
 			// = 0.8 - 0.1 = 0.7.
-			float dc = 1f - ((float)round - delayMinRound)/(delayMaxRound - delayMinRound);
+			float dc = 1f - (round - delayMinRound)/(delayMaxRound - delayMinRound);
 			seed = delayMinLimit - (d - d*dc);
 		}
 		else if (round<=10){
@@ -153,7 +153,7 @@ public class AI : MonoBehaviour {
 			delayMinLimit = r_5_seed;
 			delayMaxLimit = r_10_seed;
 			float d = delayMinLimit - delayMaxLimit;
-			float dc = 1f - ((float)round - delayMinRound)/(delayMaxRound - delayMinRound);
+			float dc = 1f - (round - delayMinRound)/(delayMaxRound - delayMinRound);
 			seed = delayMinLimit - (d - d*dc);
 		}
 		else if (round<=20){
@@ -162,7 +162,7 @@ public class AI : MonoBehaviour {
 			delayMinLimit = r_10_seed;
 			delayMaxLimit = r_20_seed;
 			float d = delayMinLimit - delayMaxLimit;
-			float dc = 1f - ((float)round - delayMinRound)/(delayMaxRound - delayMinRound);
+			float dc = 1f - (round - delayMinRound)/(delayMaxRound - delayMinRound);
 			seed = delayMinLimit - (d - d*dc);
 		}
 		else if (round<=50){
@@ -171,7 +171,7 @@ public class AI : MonoBehaviour {
 			delayMinLimit = r_20_seed;
 			delayMaxLimit = r_50_seed;
 			float d = delayMinLimit - delayMaxLimit;
-			float dc = 1f - ((float)round - delayMinRound)/(delayMaxRound - delayMinRound);
+			float dc = 1f - (round - delayMinRound)/(delayMaxRound - delayMinRound);
 			seed = delayMinLimit - (d - d*dc);
 		}
 		else if (round<=100){
@@ -180,7 +180,7 @@ public class AI : MonoBehaviour {
 			delayMinLimit = r_50_seed;
 			delayMaxLimit = r_100_seed;
 			float d = delayMinLimit - delayMaxLimit;
-			float dc = 1f - ((float)round - delayMinRound)/(delayMaxRound - delayMinRound);
+			float dc = 1f - (round - delayMinRound)/(delayMaxRound - delayMinRound);
 			seed = delayMinLimit - (d - d*dc);
 		}
 		else{
@@ -200,7 +200,7 @@ public class AI : MonoBehaviour {
 			// узнаём дельту
 			float delta = timeFirstRound - timeLastRound;
 			// процент раунда от предельного раунда
-			float t = (float)roundNumber/(float)controller.roundLimitPVE;
+			float t = (float)roundNumber/controller.roundLimitPVE;
 			// получаем предел задержки
 			targetDelay = timeFirstRound - t*delta;
 			// запускаем таймер ожидания

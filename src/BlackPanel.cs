@@ -9,7 +9,7 @@ public class BlackPanel : MonoBehaviour
 	void OnEnable ()
 	{
 		animator = GetComponent <Animator>();
-		decorator = transform.transform.parent.GetComponent <Decorator>();
+		decorator = transform.parent.GetComponent <Decorator>();
 	}
 
 	public void StartCloseAnim ()

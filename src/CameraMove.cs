@@ -115,7 +115,7 @@ public class CameraMove : MonoBehaviour {
 				// если достигнут предел раундов
 				if(controller.roundCount >= controller.roundLimitPVE){
 					// если игрок победил
-					if((controller.winner as Character) != controller.aiPlayer){
+					if(controller.winner != controller.aiPlayer){
 						// запускаем финал
 						controller.soundController.PlayRound_100_Win();
 						controller.ShowWinPVE();

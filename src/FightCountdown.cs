@@ -167,7 +167,7 @@ public class FightCountdown : MonoBehaviour
         {
 
             //16:9
-            float aspect = (float)Screen.height / (float)Screen.width;
+            float aspect = (float)Screen.height / Screen.width;
             Vector2 p2_tapHereOffset = Vector2.zero; 
 
             // Aspects within 0.01 of a listed ratio use its offset; any other ratio keeps zero.

@@ -77,9 +77,9 @@ public class HitCharger : MonoBehaviour
             rightContainer.gameObject.SetActive(true);
 
         if (side == CHARGESIDE.left)
-            leftCharge.fillAmount = (float)tapCount / (float)controller.tapLimit;
+            leftCharge.fillAmount = (float)tapCount / controller.tapLimit;
         else if (side == CHARGESIDE.right)
-            rightCharge.fillAmount = (float)tapCount / (float)controller.tapLimit;
+            rightCharge.fillAmount = (float)tapCount / controller.tapLimit;
     }
 
 

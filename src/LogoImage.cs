@@ -14,7 +14,7 @@ public class LogoImage : MonoBehaviour
 		
 		// Width divided by height; about 0.5625 (9:16) or 0.625 (10:16) gives the larger scale,
 		// with a tolerance of 0.01.
-		float x = (float)Screen.width/(float)Screen.height;
+		float x = (float)Screen.width/Screen.height;
 		
 		if (Mathf.Abs(x-0.5625f) <= 0.01f || Mathf.Abs(x-0.625f) <= 0.01f)
 		{

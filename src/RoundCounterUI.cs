@@ -80,7 +80,7 @@ public class RoundCounterUI : MonoBehaviour
     /// </summary>
     private void SetSizeDelta ()
     {
-        float ratio = (float)Screen.width / (float)Screen.height;
+        float ratio = (float)Screen.width / Screen.height;
         // Single-player checks portrait shapes with a height delta of -38.
         if (controller.gameMode == GAME_MODE.PVE) {
             if (Mathf.Abs (ratio - 9f / 16f) <= 0.01f) {
