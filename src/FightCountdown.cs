@@ -171,7 +171,7 @@ public class FightCountdown : MonoBehaviour
             Vector2 p2_tapHereOffset = Vector2.zero; 
 
             // Aspects within 0.01 of a listed ratio use its offset; any other ratio keeps zero.
-            if (Mathf.Abs(aspect - 1.7777778f) <= 0.01f)
+            if (Mathf.Abs(aspect - 16f / 9f) <= 0.01f)
             {
                 p2_tapHereOffset = xOffset_16x9;
             }
@@ -181,7 +181,7 @@ public class FightCountdown : MonoBehaviour
                 p2_tapHereOffset = xOffset_16x10;
             }
                 //4:3
-            else if (Mathf.Abs(aspect - 1.3333334f) <= 0.01f)
+            else if (Mathf.Abs(aspect - 4f / 3f) <= 0.01f)
             {
                 p2_tapHereOffset = xOffset_4x3;
             }

@@ -798,10 +798,10 @@ public class GameController : MonoBehaviour
         }
         // The menu always uses the portrait layout, whatever mode was played last.
         leftPlatform.localPosition = new Vector3(-xOffsetPortrait, yOffsetPortrait, leftPlatform.localPosition.z);
-        leftPlatform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+        leftPlatform.localScale = new Vector3(platformScalePortrait, platformScalePortrait, platformScalePortrait);
 
         rightPlatform.localPosition = new Vector3(xOffsetPortrait, yOffsetPortrait, rightPlatform.localPosition.z);
-        rightPlatform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+        rightPlatform.localScale = new Vector3(platformScalePortrait, platformScalePortrait, platformScalePortrait);
 
         Screen.orientation = ScreenOrientation.Portrait;
 
@@ -968,10 +968,10 @@ public class GameController : MonoBehaviour
             mainGame.position = new Vector3(mainGame.position.x, yPosPortrait, mainGame.position.z);
 
             leftPlatform.localPosition = new Vector3(-xOffsetPortrait, yOffsetPortrait, leftPlatform.localPosition.z);
-            leftPlatform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+            leftPlatform.localScale = new Vector3(platformScalePortrait, platformScalePortrait, platformScalePortrait);
 
             rightPlatform.localPosition = new Vector3(xOffsetPortrait, yOffsetPortrait, rightPlatform.localPosition.z);
-            rightPlatform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+            rightPlatform.localScale = new Vector3(platformScalePortrait, platformScalePortrait, platformScalePortrait);
 
             SelectDefaultBCKG();
             soundController.PlayArenaTheme();
