@@ -474,21 +474,19 @@ public class CharacterManager : MonoBehaviour
 
         if (unlocked == string.Empty)
         {
-            string unlocked2 = PlayerPrefs.GetString("PURCHASED", string.Empty);
-
             for (int i = 0; i < leftChars.Length; i++)
             {
                 if (i < 3)                              //first three are unlocked
                 {
 
                     // With at least three left fighters, for example, the result is "A|B|C|Bron|".
-                    unlocked2 += leftChars[i].gameObject.name + "|";
+                    unlocked += leftChars[i].gameObject.name + "|";
                 }
             }
 
-            unlocked2 += "Bron|"; // add this character as unlocked too
+            unlocked += "Bron|"; // add this character as unlocked too
 
-            PlayerPrefs.SetString("PURCHASED", unlocked2);
+            PlayerPrefs.SetString("PURCHASED", unlocked);
         }
         else 
         {

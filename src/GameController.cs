@@ -767,7 +767,7 @@ public class GameController : MonoBehaviour
         {
             gamesCount++;
         }
-        PlayerPrefs.SetInt(_gamesCountKey_, gamesCount); ;
+        PlayerPrefs.SetInt(_gamesCountKey_, gamesCount);
 
 
         aiPlayer = null;
@@ -1330,7 +1330,6 @@ public class GameController : MonoBehaviour
 
     public bool CheckDecorations()
     {
-        string lastSelected = PlayerPrefs.GetString(_lastSelected_, string.Empty);
         if (gameMode == GAME_MODE.PVE)
         {
             // In PvE the decoration changes every 5th round, for example on rounds 5, 10 and 15.

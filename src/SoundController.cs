@@ -100,8 +100,8 @@ public class SoundController : MonoBehaviour
             return;
 
         // A missing key defaults to 1, so a fresh install starts with sound and music on.
-        isSFX = PlayerPrefs.GetInt(_SFX_, 1) > 0 ? true : false;
-        isMusic = PlayerPrefs.GetInt(_MUSIC_, 1) > 0 ? true : false;
+        isSFX = PlayerPrefs.GetInt(_SFX_, 1) > 0;
+        isMusic = PlayerPrefs.GetInt(_MUSIC_, 1) > 0;
 
         // Each FindChild must find its child, or GetComponent throws; the child names have to
         // match the hierarchy exactly.
@@ -162,8 +162,7 @@ public class SoundController : MonoBehaviour
     {
         isMusic = enable;
 
-        int para = enable ? 1 : 0;
-        PlayerPrefs.SetInt(_MUSIC_, para);
+        PlayerPrefs.SetInt(_MUSIC_, enable ? 1 : 0);
 
         if (!enable)
         {
@@ -186,8 +185,7 @@ public class SoundController : MonoBehaviour
     {
         isSFX = enable;
 
-        int para = enable ? 1 : 0;
-        PlayerPrefs.SetInt(_SFX_, para);
+        PlayerPrefs.SetInt(_SFX_, enable ? 1 : 0);
 
         // Only the looping effects need stopping; one-shot effects end on their own.
         if (!enable)
