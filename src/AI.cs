@@ -198,11 +198,11 @@ public class AI : MonoBehaviour {
 			state = STATE.tapping;
 
 			// узнаём дельту
-			float delta = timeFirstRound - timeLastRound;
+			float timeDelta = timeFirstRound - timeLastRound;
 			// процент раунда от предельного раунда
 			float t = (float)roundNumber/controller.roundLimitPVE;
 			// получаем предел задержки
-			targetDelay = timeFirstRound - t*delta;
+			targetDelay = timeFirstRound - t*timeDelta;
 			// запускаем таймер ожидания
 			timestamp = Time.time;
 		}
@@ -217,7 +217,7 @@ public class AI : MonoBehaviour {
 				// получаем новое базовое значение для ограничений удара в зависимости от номера раунда
 				float seed = GetDelaySeed(roundNumber);
 
-				// delta here is the field (0.2), so the window is seed ±20%; e.g. seed 0.6 gives
+				// delta is 0.2, so the window is seed ±20%; e.g. seed 0.6 gives
 				// 0.48 to 0.72 seconds.
 				delayMin = seed - seed * delta;
 				delayMax = seed + seed * delta;

@@ -168,35 +168,35 @@ public class FightCountdown : MonoBehaviour
 
             //16:9
             float aspect = (float)Screen.height / Screen.width;
-            Vector2 p2_tapHereOffset = Vector2.zero; 
+            Vector2 tapHereOffset = Vector2.zero; 
 
             // Aspects within 0.01 of a listed ratio use its offset; any other ratio keeps zero.
             if (Mathf.Abs(aspect - 16f / 9f) <= 0.01f)
             {
-                p2_tapHereOffset = xOffset_16x9;
+                tapHereOffset = xOffset_16x9;
             }
                 //16:10
             else if (Mathf.Abs(aspect - 1.6f) <= 0.01f)
             {
-                p2_tapHereOffset = xOffset_16x10;
+                tapHereOffset = xOffset_16x10;
             }
                 //4:3
             else if (Mathf.Abs(aspect - 4f / 3f) <= 0.01f)
             {
-                p2_tapHereOffset = xOffset_4x3;
+                tapHereOffset = xOffset_4x3;
             }
                 //5:4
             else if (Mathf.Abs(aspect - 1.25f) <= 0.01f)
             {
-                p2_tapHereOffset = xOffset_5x4;
+                tapHereOffset = xOffset_5x4;
             }
 
-            p1_tapHere.offsetMin = p2_tapHereOffset;
-            p1_tapHere.offsetMax = p2_tapHereOffset;
+            p1_tapHere.offsetMin = tapHereOffset;
+            p1_tapHere.offsetMax = tapHereOffset;
 
             // The x offset is mirrored so the second hint sits symmetrically on the other side.
-            p2_tapHere.offsetMax = new Vector2(-p2_tapHereOffset.x, p2_tapHereOffset.y);
-            p2_tapHere.offsetMin = new Vector2(-p2_tapHereOffset.x, p2_tapHereOffset.y); 
+            p2_tapHere.offsetMax = new Vector2(-tapHereOffset.x, tapHereOffset.y);
+            p2_tapHere.offsetMin = new Vector2(-tapHereOffset.x, tapHereOffset.y); 
 
             p1_tapHere.gameObject.SetActive(true);
             p2_tapHere.gameObject.SetActive(true);

@@ -1760,49 +1760,48 @@ public class GameController : MonoBehaviour
 
         ai.StopWaiting();
 
-        // winnerAIVS is always the human player and loserAIVS the AI, whatever the outcome. The
-        // names refer to sides, not to results.
-        Character winnerAIVS = charSelected;
-        Character loserAIVS = GetOpponent(charSelected);
+        // The player's fighter and the AI's fighter, whatever the outcome.
+        Character playerChar = charSelected;
+        Character aiChar = GetOpponent(charSelected);
 
-        if (winnerAIVS.attackComplete && loserAIVS.attackComplete)
+        if (playerChar.attackComplete && aiChar.attackComplete)
         {
 
             // On equal times the AI wins.
-            if (winnerAIVS.time < loserAIVS.time)
+            if (playerChar.time < aiChar.time)
             {
-                winner = winnerAIVS;
-                charText = AddTextToTime(winnerAIVS.time, false);
-                charLargeText = AddTextToTime(winnerAIVS.time, true);
-                aiText = "TOO LATE!" + '\n' + loserAIVS.time.ToString("0.000");
+                winner = playerChar;
+                charText = AddTextToTime(playerChar.time, false);
+                charLargeText = AddTextToTime(playerChar.time, true);
+                aiText = "TOO LATE!" + '\n' + aiChar.time.ToString("0.000");
             }
             else
             {
-                winner = loserAIVS;
-                charText = "TOO LATE!" + '\n' + winnerAIVS.time.ToString("0.000");
-                aiText = AddTextToTime(loserAIVS.time, false);
-                aiLargeText = AddTextToTime(loserAIVS.time, true);
+                winner = aiChar;
+                charText = "TOO LATE!" + '\n' + playerChar.time.ToString("0.000");
+                aiText = AddTextToTime(aiChar.time, false);
+                aiLargeText = AddTextToTime(aiChar.time, true);
             }
             // In the first PvE round the tutorial tooltips are on screen, so no floating time is
             // shown.
             if (!firstPVERound)
             {
-                if (winnerAIVS == left)
+                if (playerChar == left)
                 {
                     leftText.SetText(charLargeText);
                     leftText.FloatLeft();
                 }
-                else if (winnerAIVS == right)
+                else if (playerChar == right)
                 {
                     rightText.SetText(charLargeText);
                     rightText.FloatRight();
                 }
             }
         }
-        else if (winnerAIVS.attackComplete && !loserAIVS.attackComplete)
+        else if (playerChar.attackComplete && !aiChar.attackComplete)
         {
-            winner = winnerAIVS;
-            if (loserAIVS.falseStart)
+            winner = playerChar;
+            if (aiChar.falseStart)
             {
                 aiText = "TOO EARLY!";
             }
@@ -1812,16 +1811,16 @@ public class GameController : MonoBehaviour
             }
 
 
-            charText = AddTextToTime(winnerAIVS.time, false);
-            charLargeText = AddTextToTime(winnerAIVS.time, true);
+            charText = AddTextToTime(playerChar.time, false);
+            charLargeText = AddTextToTime(playerChar.time, true);
             if (!firstPVERound)
             {
-                if (winnerAIVS == left)
+                if (playerChar == left)
                 {
                     leftText.SetText(charLargeText);
                     leftText.FloatLeft();
                 }
-                else if (winnerAIVS == right)
+                else if (playerChar == right)
                 {
                     rightText.SetText(charLargeText);
                     rightText.FloatRight();
@@ -1829,10 +1828,10 @@ public class GameController : MonoBehaviour
             }
 
         }
-        else if (!winnerAIVS.attackComplete && loserAIVS.attackComplete)
+        else if (!playerChar.attackComplete && aiChar.attackComplete)
         {
-            winner = loserAIVS;
-            if (winnerAIVS.falseStart)
+            winner = aiChar;
+            if (playerChar.falseStart)
             {
                 charText = "TOO EARLY!";
             }
@@ -1842,18 +1841,18 @@ public class GameController : MonoBehaviour
             }
 
 
-            aiText = AddTextToTime(loserAIVS.time, false);
-            aiLargeText = AddTextToTime(loserAIVS.time, true);
+            aiText = AddTextToTime(aiChar.time, false);
+            aiLargeText = AddTextToTime(aiChar.time, true);
         }
 
         // The best reaction time is recorded only when the human wins after round 1. A stored
         // value of -1 counts as no record yet.
-        if (winner == winnerAIVS && roundCount > 1)
+        if (winner == playerChar && roundCount > 1)
         {
-            if (bestHitTime < 0 || winnerAIVS.time < bestHitTime)
+            if (bestHitTime < 0 || playerChar.time < bestHitTime)
             {
-                bestHitTime = winnerAIVS.time;
-								Singleton<Integrator>.Instance.LeaderboardSubmitReactionTime(winnerAIVS.time);
+                bestHitTime = playerChar.time;
+								Singleton<Integrator>.Instance.LeaderboardSubmitReactionTime(playerChar.time);
             }
         }
 
@@ -1862,8 +1861,8 @@ public class GameController : MonoBehaviour
 
 
         gameOverPanel.Init();
-        gameOverPanel.SetFighterText(winnerAIVS, charText);
-        gameOverPanel.SetFighterText(loserAIVS, aiText);
+        gameOverPanel.SetFighterText(playerChar, charText);
+        gameOverPanel.SetFighterText(aiChar, aiText);
 
 
         gameOverPanel.SetMiddleText("top score test");
